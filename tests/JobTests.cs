@@ -137,6 +137,8 @@ namespace Direcscape.Tests
             Choose("Show Tasks");
             DataGridView grid = TaskView.getInstance().grid;
             Assert.Equal(new[] { "one first", "one second", Path.GetFileName(root) + " " }, grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[0].Value + " " + row.Cells[1].Value));
+            TaskView.getInstance().Close();
+            Assert.False(TaskView.getInstance().IsDisposed);
             grid.CurrentCell = grid.Rows[0].Cells[1];
             grid.BeginEdit(true);
             Type("");
