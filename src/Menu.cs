@@ -183,10 +183,10 @@ namespace Direcscape
                 path = "\"" + File.Note(node.folder) + "\"";
                 if (edit == "") {
                     /* Use windows file associations. */
-                    Process process = Process.Start(path);
+                    using (Process process = Process.Start(path)) { }
                 } else {
                     /* User has chosen an edit application. */
-                    Process process = Process.Start(edit,path);
+                    using (Process process = Process.Start(edit,path)) { }
                 }
             }
             catch (System.ComponentModel.Win32Exception) {
@@ -215,7 +215,7 @@ namespace Direcscape
                 if (exists == false) return prefix;
                 prefix = "New Folder (" + count++ + ")";
             }
-            while (count < 1000);
+            while (count <= 1000);
             return "";
         }
         

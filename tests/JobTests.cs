@@ -69,6 +69,10 @@ namespace Direcscape.Tests
             Choose("New Folder");
             Assert.True(Directory.Exists(Path.Combine(root, "beta", "New Folder (2)")));
             Assert.Equal(new[] { "beta", "New Folder (2)", "New Folder" }, Drawn().Skip(4).Select(node => node.folder.Name));
+            foreach (Int32 number in Enumerable.Range(3, 996)) {
+                Directory.CreateDirectory(Path.Combine(root, "beta", "New Folder (" + number + ")"));
+            }
+            Assert.Equal("New Folder (999)", Menu.getInstance().GetName(new DirectoryInfo(Path.Combine(root, "beta"))));
         }
 
         [Fact]
