@@ -17,7 +17,7 @@ namespace Direcscape {
         /// <returns>System.Drawing.Icon</returns>
 		public static Icon GetFileIcon(string name, IconSize size, bool linkOverlay) {
 			Shell32.SHFILEINFO shfi = new Shell32.SHFILEINFO();
-			uint flags = (uint) (Shell32.SHGFI_ICON + Shell32.SHGFI_USEFILEATTRIBUTES);
+			uint flags = Shell32.SHGFI_ICON + Shell32.SHGFI_USEFILEATTRIBUTES;
 			
 			if(true == linkOverlay) flags += Shell32.SHGFI_LINKOVERLAY;
             
