@@ -104,6 +104,7 @@ namespace Direcscape.Tests
             FilesBox filesBox = mainForm.Controls.OfType<FilesBox>().Single();
             Assert.Equal(new[] { "notes", "photo", "plan", "README" }, filesBox.Items.Cast<ListViewItem>().Select(item => item.Text));
             Assert.Equal(new[] { ".txt", ".png", ".txt", "Default" }, filesBox.Items.Cast<ListViewItem>().Select(item => item.ImageKey));
+            Assert.NotEqual(0, ((Bitmap)FilesBox.imageList.Images["Default"]).GetPixel(3, 1).A);
             Click(MouseButtons.Left, Node("gamma"));
             Assert.Empty(mainForm.Controls.OfType<FilesBox>().Single().Items);
             Assert.True(filesBox.IsDisposed);
