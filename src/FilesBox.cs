@@ -44,8 +44,8 @@ namespace Direcscape
         /// Names without a dot get the "Default" key; all others are keyed by extension, so every
         /// ".txt" file shares one icon.
         /// </summary>
-        internal String GetKey(Boolean system, FileInfo file) {
-            if (system == true) {
+        internal String GetKey(Boolean noExtension, FileInfo file) {
+            if (noExtension == true) {
                 return "Default";
             }
             return file.Extension;
